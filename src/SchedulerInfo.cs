@@ -341,13 +341,12 @@ namespace Rendavan.Util
 				logger.Fine("Error parsing " + frequencykey + " as <FrequencyEnum>, will use default (Weekly).");
 			}
 
-			// Frequency 0 is weekly, so the day must be a name; this parse is case-sensitive,
-			// unlike the others.
+			// Frequency 0 is weekly, so the day must be a name.
 			if (frequency == 0)
 			{
 				try
 				{
-					runon = (int)Enum.Parse(typeof(DaysOfWeek), runonkey, false);
+					runon = (int)Enum.Parse(typeof(DaysOfWeek), runonkey, true);
 				}
 				catch (Exception)
 				{

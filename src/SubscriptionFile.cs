@@ -117,7 +117,7 @@ namespace Rendavan.Util
                 if (status == TrustStatus.TRUSTED)
                 {
                     XmlSerializer xmlSerializer = new XmlSerializer(typeof(SystemUpdateSubscription));
-                    FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read);
+                    using FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read);
                     SystemUpdateSubscription subscription = (SystemUpdateSubscription)xmlSerializer.Deserialize(fs);
                     if (subscription != null && subscription.settings != null)
                     {
@@ -132,9 +132,6 @@ namespace Rendavan.Util
                         }
                         result = true;
                     }
-                    // The stream is closed only on the normal path; an exception skips the Close
-                    // call.
-                    fs.Close();
                 }
                 else
                 {
