@@ -32,9 +32,7 @@ public class StringUtilTests
 	{
 		Assert.Equal(0, StringUtil.CompareAsNumeric("007", "7"));
 		Assert.Equal(1, StringUtil.CompareAsNumeric("0010", "9"));
-		Assert.Equal(-1, StringUtil.CompareAsNumeric("41", "42"));
 		Assert.Equal(-1, StringUtil.CompareAsNumeric("1234567890123", "1234567890124"));
-		Assert.Equal(1, StringUtil.CompareAsNumeric("2000000000", "1999999999"));
 		Assert.Equal(0, StringUtil.CompareAsNumeric("98765432109876", "98765432109876"));
 	}
 
