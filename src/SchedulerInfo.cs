@@ -78,6 +78,10 @@ namespace Rendavan.Util
                 {
                     // Enum.Parse accepts the numeric string, so frequency 1 maps to "MONTHLY"; any
                     // number outside the enum falls back to weekly.
+                    if (!Enum.IsDefined(typeof(FrequencyEnum), frequency))
+                    {
+                        throw new ArgumentOutOfRangeException("frequency");
+                    }
                     frequencykey = (
                         Enum.Parse(typeof(FrequencyEnum), frequency.ToString(), true)
                     ).ToString();
@@ -359,17 +363,17 @@ namespace Rendavan.Util
 				try
 				{
 					runon = Int32.Parse(runonkey);
-					// Monthly days are accepted from 0 to 28.
-					if ((runon < 0) || (runon > 28))
+					// Monthly days are accepted from 1 to 28.
+					if ((runon < 1) || (runon > 28))
 					{
 						logger.Fine("Error in range of <RunOn>, will use default (1).");
-						runon = 0;
+						runon = 1;
 					}
 				}
 				catch (Exception)
 				{
 					logger.Fine("Error parsing " + runonkey + " as <int>, will use default (1).");
-					runon = 0;
+					runon = 1;
 				}
 			}
 			try

@@ -43,11 +43,11 @@ public class SchedulerInfoTests
 		Assert.False(info.Enabled);
 		Assert.Equal(2, info.TypeOfUpdates);
 		Assert.Equal(1, info.Frequency);
-		Assert.Equal(0, info.RunOn);
+		Assert.Equal(1, info.RunOn);
 		Assert.Equal("0:00", info.RunAt);
 		Assert.Equal(1, info.NotifyOptions);
 		Assert.False(info.IncludReboot);
 		Assert.Equal("MONTHLY", info.FrequencyKey);
-		Assert.Equal("0", info.RunOnKey);
+		Assert.Equal("1", info.RunOnKey);
 	}
 }
