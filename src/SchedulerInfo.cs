@@ -89,7 +89,7 @@ namespace Rendavan.Util
                 catch (Exception)
                 {
                     frequencykey = "WEEKLY";
-                    frequency = 0;
+                    frequency = (int)FrequencyEnum.WEEKLY;
                 }
                 return frequencykey;
             }
@@ -107,13 +107,13 @@ namespace Rendavan.Util
                     catch (Exception)
                     {
                         frequencykey = "WEEKLY";
-                        frequency = 0;
+                        frequency = (int)FrequencyEnum.WEEKLY;
                     }
                 }
                 else
                 {
                     frequencykey = "WEEKLY";
-                    frequency = 0;
+                    frequency = (int)FrequencyEnum.WEEKLY;
                 }
             }
         }
@@ -133,7 +133,7 @@ namespace Rendavan.Util
                     catch (Exception)
                     {
                         runonkey = "MONDAY";
-                        runon = 1;
+                        runon = (int)DaysOfWeek.MONDAY;
                     }
                 }
                 else { runonkey = runon.ToString(); }
@@ -154,7 +154,7 @@ namespace Rendavan.Util
                         }
                         catch (Exception)
                         {
-                            runon = 1;
+                            runon = (int)DaysOfWeek.MONDAY;
                             runonkey = "MONDAY";
                         }
                     }
@@ -346,7 +346,7 @@ namespace Rendavan.Util
 			}
 
 			// Frequency 0 is weekly, so the day must be a name.
-			if (frequency == 0)
+			if (frequency == (int)FrequencyEnum.WEEKLY)
 			{
 				try
 				{
@@ -439,8 +439,7 @@ namespace Rendavan.Util
             catch (Exception)
             {
                 logger.Fine("Error parsing " + notificationkey + " as <int>, will use default (Notify).");
-                // 1 is NOTIFY in NotifyOptionsEnum.
-                notification = 1;
+                notification = (int)NotifyOptionsEnum.NOTIFY;
             }
 		}
 
