@@ -1,6 +1,5 @@
 using System;
 using Rendavan.Util.Log;
-using Rendavan.Util;
 
 namespace Rendavan.Util
 {
@@ -433,8 +432,7 @@ namespace Rendavan.Util
                 {
                     modifiedNotification = notificationkey;
                 }
-                NotifyOptionsEnum notify = (NotifyOptionsEnum)Enum.Parse(typeof(NotifyOptionsEnum), modifiedNotification, true);
-                notification = (int)notify;
+                notification = (int)Enum.Parse(typeof(NotifyOptionsEnum), modifiedNotification, true);
             }
             catch (Exception)
             {
@@ -450,7 +448,7 @@ namespace Rendavan.Util
 							frequency + " = " + frequencykey + "\n" +
 							runon + " = " + runonkey + "\n" +
 							runat + " = " + runatkey + "\n" +
-							notification + " = " + notificationkey); ;
+							notification + " = " + notificationkey);
 		}
 
         /// <summary>
