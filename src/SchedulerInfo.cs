@@ -403,7 +403,7 @@ namespace Rendavan.Util
 				}
 				if ((hr < 0) || (hr > 23) || (min < 0) || (min > 59))
 				{
-					logger.Fine("Error in range of <RunAt>, will use default (12:00 PM).");
+					logger.Fine("Error in range of <RunAt>, will use default (0:00).");
 					runat = "0:00";
 				}
 				else
@@ -414,7 +414,7 @@ namespace Rendavan.Util
 			}
 			catch (Exception)
 			{
-				logger.Fine("Error parsing " + runatkey + " as <int>, will use default (12:00 PM).");
+				logger.Fine("Error parsing " + runatkey + " as <int>, will use default (0:00).");
 				runat = "0:00";
 			}
 
